@@ -28,6 +28,7 @@ namespace Divine_Justice_Zero
         {
             startPressed = false;
             count = 0;
+            MusicManager.Volume = 0.9f;
         }
         /// <summary>
         /// Carga los Elementos
@@ -37,7 +38,6 @@ namespace Divine_Justice_Zero
         public override void LoadContent(ref ContentManager content,ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            MusicManager.Volume = 0.9f;
             g.AddSprite("Bg", "Backgrounds/MainMenu", 0, 0, 0, 1, 255);
             //Opciones del menú Principal
             menu = new MenuItem[3];

@@ -1,5 +1,6 @@
 using System.Linq;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
 namespace Divine_Justice_Zero.GameLogic.Entities.Utils
@@ -14,6 +15,19 @@ namespace Divine_Justice_Zero.GameLogic.Entities.Utils
         /// contigut del model que es llegitx per la resta de funcions de la classe descrita i per gametype
         /// </summary>
         protected Model model;
+
+        /// <summary>
+        /// Carrega el model amb la càmera ortogràfica de 720p: les posicions són en píxels
+        /// </summary>
+        protected void LoadModel(ref ContentManager content, string asset)
+        {
+            model = content.Load<Model>("Models/" + asset);
+            foreach (Effect effect in model.Meshes[0].Effects)
+            {
+                effect.Parameters["View"].SetValue(Matrix.Identity);
+                effect.Parameters["Projection"].SetValue(Matrix.CreateOrthographicOffCenter(0, 1280, 720, 0, -2000, 2000));
+            }
+        }
         public void DrawModel3D(int exploCount, Vector2 exploPos, Vector3 position, Vector3 lightPos, float rotaX, float rotaY, int damaged, ref SpriteBatch sp)
         {
             //shader pel model

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Concurrent;
+using System.Reflection;
+using System.Threading;
+using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Input;
+using Divine_Justice_Zero.Screens;
+using Divine_Justice_Zero.Sistema;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Divine_Justice_Zero.Tests
+{
+    /// <summary>
+    /// El joc de veritat en una finestra (Xvfb), tot al seu propi fil: el context OpenGL és d'aquest fil.
+    /// </summary>
+    public sealed class GameFixture : IDisposable
+    {
+        private readonly BlockingCollection<Action> jobs = new BlockingCollection<Action>();
+        internal DivineJusticeZero Game;
+
+        public GameFixture()
+        {
+            Thread t = new Thread(() => { foreach (Action a in jobs.GetConsumingEnumerable()) a(); });
+            t.IsBackground = true;
+            t.Start();
+            Run(() => { Game = new DivineJusticeZero(); Game.RunOneFrame(); });
+        }
+
+        internal ScreenManager Manager { get { return Game.ScreenManager; } }
+
+        internal InputManager Input
+        {
+            get { return (InputManager)Field(typeof(ScreenManager), "inputManager").GetValue(Manager); }
+        }
+
+        /// <summary> Pantalla actual (null mentre es carrega la següent) </summary>
+        internal Screen Current
+        {
+            get { return (Screen)Field(typeof(ScreenManager), "current").GetValue(Manager); }
+        }
+
+        internal static FieldInfo Field(Type t, string name)
+        {
+            return t.GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+        }
+
+        /// <summary> Executa al fil del joc </summary>
+        public void Run(Action a)
+        {
+            Exception error = null;
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                jobs.Add(() => { try { a(); } catch (Exception e) { error = e; } done.Set(); });
+                done.Wait();
+            }
+            if (error != null)
+                throw new Exception("al fil del joc", error);
+        }
+
+        public void Frames(int n)
+        {
+            Run(() => { for (int i = 0; i < n; i++) Game.Tick(); });
+        }
+
+        /// <summary> Fotogrames fins que la condició es compleix (o error) </summary>
+        public void Until(Func<bool> cond, int max = 1500)
+        {
+            for (int i = 0; i < max; i++)
+            {
+                bool ok = false;
+                Run(() => { Game.Tick(); ok = cond(); });
+                if (ok)
+                    return;
+            }
+            throw new Exception("la condició no s'ha complert");
+        }
+
+        /// <summary>
+        /// Un comandament al port 1, com el deixaria el jugador: el joc només llegeix el port 1 del dispositiu
+        /// quan hi ha el jugador 0 o 1 (InputManager.Update), així que el test fa de jugador al port 2.
+        /// </summary>
+        public void Pad(GamePadState now, GamePadState before, int frames = 1)
+        {
+            Run(() =>
+            {
+                InputManager.playerIndex = 2;
+                Input.LastGamePadState1 = before;
+                Input.CurrentGamePadState1 = now;
+            });
+            Frames(frames);
+            Run(() => { Input.LastGamePadState1 = Input.CurrentGamePadState1 = new GamePadState(); });
+        }
+
+        /// <summary> Prem i deixa anar un botó </summary>
+        public void Press(Buttons b)
+        {
+            Pad(new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, b), new GamePadState());
+        }
+
+        /// <summary> Manté l'stick esquerre o botons durant uns fotogrames </summary>
+        public void Hold(Vector2 stick, Buttons b, int frames, float trigger = 0)
+        {
+            GamePadState s = new GamePadState(stick, Vector2.Zero, trigger, trigger, b);
+            Pad(s, s, frames);
+        }
+
+        /// <summary> Color d'un píxel del back buffer </summary>
+        public Color Pixel(int x, int y)
+        {
+            Color[] c = new Color[1];
+            Run(() => Game.GraphicsDevice.GetBackBufferData(new Rectangle(x, y, 1, 1), c, 0, 1));
+            return c[0];
+        }
+
+        /// <summary> Fotogrames fins que la pantalla T és l'actual i el fos ha acabat </summary>
+        internal void Until<T>() where T : Screen
+        {
+            Until(() => Current is T && (float)Field(typeof(ScreenManager), "fade").GetValue(Manager) <= 0);
+        }
+
+        /// <summary> Torna a la pantalla de títol des d'on sigui </summary>
+        public void ToTitle()
+        {
+            Until(() => Manager.SetNextScreen(0, 5));
+            Until<MainScreen>();
+        }
+
+        public void Dispose()
+        {
+            Run(() => Game.Dispose());
+            jobs.CompleteAdding();
+        }
+    }
+
+    [CollectionDefinition("Joc")]
+    public class GameCollection : ICollectionFixture<GameFixture> { }
+}
