@@ -39,8 +39,11 @@ namespace Divine_Justice_Zero.Screens
         {
             if (!this.active)
                 return;
+            //Amb la pausa l'obertura es deixa: en tornar, GameScreen arrenca l'escenari
             this.time += (float)gTime.ElapsedGameTime.TotalSeconds;
-            if (this.time >= duration)
+            if (accio.Start || accio.Back)
+                this.active = false;
+            else if (this.time >= duration)
             {
                 this.active = false;
                 this.gameScreen.ScenStart();

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
+using Divine_Justice_Zero.GameLogic;
 using Divine_Justice_Zero.Screens;
+using Divine_Justice_Zero.Screens.Utils;
 using Divine_Justice_Zero.Sistema;
 using Xunit;
 
@@ -120,11 +123,57 @@ namespace Divine_Justice_Zero.Tests
             Until(() => Current is T && (float)Field(typeof(ScreenManager), "fade").GetValue(Manager) <= 0);
         }
 
+        internal static bool Yellow(Color c) { return c.R > 200 && c.G > 180 && c.B < 80; }
+
+        /// <summary> Píxels grocs (text seleccionat, "Press Start", obertura, plug) dins d'una franja </summary>
+        public int YellowIn(int x, int y, int w, int h)
+        {
+            Color[] c = new Color[w * h];
+            Run(() => Game.GraphicsDevice.GetBackBufferData(new Rectangle(x, y, w, h), c, 0, c.Length));
+            return Array.FindAll(c, Yellow).Length;
+        }
+
         /// <summary> Torna a la pantalla de títol des d'on sigui </summary>
         public void ToTitle()
         {
             Until(() => Manager.SetNextScreen(0, 5));
             Until<MainScreen>();
+        }
+
+        internal MenuItem[] Menu()
+        {
+            return (MenuItem[])Field(typeof(MenuScreen), "menu").GetValue(Current);
+        }
+
+        /// <summary> Baixa pel menú fins a l'opció </summary>
+        internal void Select(string name)
+        {
+            while (Array.Find(Menu(), m => m.Selected).Name != name)
+                Press(Buttons.DPadDown);
+        }
+
+        /// <summary>
+        /// Del títol a la selecció, tria la facció i espera que s'acabi l'obertura de l'stage
+        /// </summary>
+        internal Scenario NewPlay(int faction, bool opening = true)
+        {
+            ToTitle();
+            if (!(bool)Field(typeof(MainScreen), "startPressed").GetValue(Current))
+                Press(Buttons.Start);
+            Press(Buttons.A);
+            Until<SelectionScreen>();
+            Select("Faction" + faction);
+            Press(Buttons.A);
+            Until<GameScreen>();
+            if (opening)
+                Until(() => Manager.GetScenario().Moment > 0);
+            return Manager.GetScenario();
+        }
+
+        /// <summary> Llista privada de l'escenari (waiting, active, powerUps) </summary>
+        internal List<T> List<T>(string name)
+        {
+            return (List<T>)Field(typeof(Scenario), name).GetValue(Manager.GetScenario());
         }
 
         public void Dispose()

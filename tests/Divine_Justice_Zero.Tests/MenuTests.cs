@@ -19,26 +19,6 @@ namespace Divine_Justice_Zero.Tests
             this.f = f;
         }
 
-        private static bool Yellow(Color c) { return c.R > 200 && c.G > 200 && c.B < 80; }
-
-        /// <summary> Píxels grocs (text seleccionat o "Press Start") dins d'una franja </summary>
-        private int YellowIn(int x, int y, int w, int h)
-        {
-            Color[] c = new Color[w * h];
-            f.Run(() => f.Game.GraphicsDevice.GetBackBufferData(new Rectangle(x, y, w, h), c, 0, c.Length));
-            return Array.FindAll(c, Yellow).Length;
-        }
-
-        private MenuItem[] Menu()
-        {
-            return (MenuItem[])GameFixture.Field(typeof(MenuScreen), "menu").GetValue(f.Current);
-        }
-
-        private void Select(string name)
-        {
-            while (Array.Find(Menu(), m => m.Selected).Name != name) f.Press(Buttons.DPadDown);
-        }
-
         /// <summary> Títol amb el menú amagat (Start no premut) </summary>
         private void Title()
         {
@@ -58,7 +38,7 @@ namespace Divine_Justice_Zero.Tests
             for (int i = 0; i < 120; i++)
             {
                 f.Frames(1);
-                if (YellowIn(387, 440, 240, 30) > 50) shown = true; else hidden = true;
+                if (f.YellowIn(387, 440, 240, 30) > 50) shown = true; else hidden = true;
             }
             Assert.True(shown && hidden);
             Assert.Equal(MediaState.Playing, MediaPlayer.State);
@@ -72,23 +52,23 @@ namespace Divine_Justice_Zero.Tests
             f.Frames(1);
             Assert.Equal(new Color(0x20, 0xa0, 0x20), f.Pixel(240, 630));
             Assert.Equal(new Color(0xc0, 0x20, 0x20), f.Pixel(650, 630));
-            Assert.True(YellowIn(545, 205, 200, 40) > 50);
+            Assert.True(f.YellowIn(545, 205, 200, 40) > 50);
 
             f.Press(Buttons.DPadDown);
             f.Frames(1);
-            Assert.True(Menu()[1].Selected);
-            Assert.True(YellowIn(510, 255, 200, 40) > 50);
+            Assert.True(f.Menu()[1].Selected);
+            Assert.True(f.YellowIn(510, 255, 200, 40) > 50);
             f.Press(Buttons.DPadUp);
-            Assert.True(Menu()[0].Selected);
+            Assert.True(f.Menu()[0].Selected);
 
             f.Press(Buttons.Back);
             f.Frames(1);
             Assert.Equal(new Color(0x18, 0x28, 0x48), f.Pixel(240, 630));
-            Assert.Equal(0, YellowIn(480, 205, 300, 140));
+            Assert.Equal(0, f.YellowIn(480, 205, 300, 140));
 
             f.Press(Buttons.Start);
             f.Press(Buttons.DPadUp);
-            Assert.Equal("Exit", Array.Find(Menu(), m => m.Selected).Name);
+            Assert.Equal("Exit", Array.Find(f.Menu(), m => m.Selected).Name);
             bool exiting = false;
             EventHandler<ExitingEventArgs> h = (s, e) => { exiting = true; e.Cancel = true; };
             f.Game.Exiting += h;
@@ -110,12 +90,12 @@ namespace Divine_Justice_Zero.Tests
             string[] options = (string[])GameFixture.Field(typeof(OptionScreen), "options").GetValue(f.Current);
 
             // Exit without Saving: el volum canviat no s'aplica
-            Select("MVolume");
+            f.Select("MVolume");
             f.Hold(new Vector2(-1, 0), 0, 20);
             float shown = music;
             for (int i = 0; i < 20; i++) shown -= 0.005f;
             Assert.Equal(((int)(100 * shown)) + "%", options[0]);
-            Select("Exit");
+            f.Select("Exit");
             f.Press(Buttons.A);
             f.Until<MainScreen>();
             Assert.Equal(music, MusicManager.Volume);
@@ -134,11 +114,11 @@ namespace Divine_Justice_Zero.Tests
             f.Press(Buttons.DPadDown);
             f.Press(Buttons.A);
             f.Until<OptionScreen>();
-            Select("MVolume");
+            f.Select("MVolume");
             f.Hold(new Vector2(-1, 0), 0, 40);
-            Select("SVolume");
+            f.Select("SVolume");
             f.Hold(new Vector2(-1, 0), 0, 40);
-            Select("SExit");
+            f.Select("SExit");
             f.Press(Buttons.A);
             f.Until<MainScreen>();
             Assert.Equal(sound - 40 * 0.005f, AudioManager.Volume, 3);
