@@ -164,7 +164,7 @@ namespace Divine_Justice_Zero.Tests
             Until<SelectionScreen>();
             Select("Faction" + faction);
             Press(Buttons.A);
-            Until<GameScreen>();
+            Until(() => Current is GameScreen);
             if (opening)
                 Until(() => Manager.GetScenario().Moment > 0);
             return Manager.GetScenario();

@@ -57,11 +57,13 @@ namespace Divine_Justice_Zero.Tests
         public void StageOpening_ShowsTheEventThenStartsTheClock()
         {
             Scenario scen = f.NewPlay(0, false);
-            f.Frames(60);
-            Assert.True(f.YellowIn(440, 320, 400, 40) > 50);
+            object opening = Get(f.Current, "eventScreen");
+            f.Frames(2);
+            Assert.True((bool)Get(opening, "active"));
             Assert.Equal(0, scen.Moment);
             Assert.Empty(f.List<Enemy>("active"));
             f.Until(() => scen.Moment > 0);
+            Assert.False((bool)Get(opening, "active"));
         }
 
         [Fact]
