@@ -10,9 +10,6 @@ namespace ContentWriter
     {
         public static readonly float[] Identity = { 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1, 0, 0, 0, 0, 1 };
 
-        /// <summary> CreateOrthographicOffCenter(0, 1280, 720, 0, -2000, 2000), transposada </summary>
-        private static readonly float[] Ortho = { 2f / 1280, 0, 0, -1, 0, -2f / 720, 0, 1, 0, 0, -1f / 4000, 0.5f, 0, 0, 0, 1 };
-
         private const string Fixup = "gl_Position.y = gl_Position.y * posFixup.y;\ngl_Position.xy += posFixup.zw * gl_Position.ww;\ngl_Position.z = gl_Position.z * 2.0 - gl_Position.w;\n}\n";
 
         /// <summary> Tècnica Color: posició ja en espai de clip, color uniforme </summary>
@@ -34,7 +31,7 @@ namespace ContentWriter
                 + "float d = max(dot(normalize(vTexCoord1.xyz), normalize(ps_uniforms_vec4[0].xyz - vTexCoord0.xyz)), 0.0);\n"
                 + "gl_FragColor = vec4(0.6 * (ps_uniforms_vec4[2].rgb + ps_uniforms_vec4[1].rgb * d), 1.0);\n}\n";
             string[] names = { "World", "View", "Projection", "LightPosition", "LightColor", "AmbientLightColor" };
-            float[][] init = { Identity, Identity, Ortho, null, null, null };
+            float[][] init = { Identity, Identity, Identity, null, null, null };
             return Build("Model", vs, ps, names, new[] { 4, 4, 4, 1, 1, 1 }, init, new[] { 0, 1, 2 }, new[] { 3, 4, 5 });
         }
 
