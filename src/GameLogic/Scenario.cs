@@ -55,7 +55,7 @@ namespace Divine_Justice_Zero.GameLogic
         /// <summary>
         /// Fitxer de l'stage, a la carpeta del joc sigui quina sigui la carpeta de treball
         /// </summary>
-        public static string StageFile(string id)
+        private static string StageFile(string id)
         {
             return Path.Combine(AppContext.BaseDirectory, "Content", "Stages", id + ".xml");
         }

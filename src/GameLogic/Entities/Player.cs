@@ -17,7 +17,6 @@ namespace Divine_Justice_Zero.GameLogic.Entities
         /// <summary> Segons entre trets </summary>
         private const float reloadTime = 0.15f;
 
-        private string name;
         private Faction faction;
         private Params param;
         private Vector3 position;
@@ -31,7 +30,6 @@ namespace Divine_Justice_Zero.GameLogic.Entities
 
         public Player(string name, Faction faction)
         {
-            this.name = name;
             this.faction = faction;
             this.param = new Params(199, 10);
             switch (faction.Id)
