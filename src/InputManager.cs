@@ -274,10 +274,15 @@ namespace Divine_Justice_Zero
             LastKeyboardState = CurrentKeyboardState;
             CurrentKeyboardState = Keyboard.GetState();
 
+            //amb un jugador identificat, els altres comandaments no compten
             if (playerIndex == 0 || playerIndex == 1)
             {
                 LastGamePadState1 = CurrentGamePadState1;
                 CurrentGamePadState1 = GamePad.GetState(PlayerIndex.One);
+            }
+            else
+            {
+                LastGamePadState1 = CurrentGamePadState1 = new GamePadState();
             }
 
             if (playerIndex == 0 || playerIndex == 2)
@@ -285,16 +290,28 @@ namespace Divine_Justice_Zero
                 LastGamePadState2 = CurrentGamePadState2;
                 CurrentGamePadState2 = GamePad.GetState(PlayerIndex.Two);
             }
+            else
+            {
+                LastGamePadState2 = CurrentGamePadState2 = new GamePadState();
+            }
             if (playerIndex == 0 || playerIndex == 3)
             {
                 LastGamePadState3 = CurrentGamePadState3;
                 CurrentGamePadState3 = GamePad.GetState(PlayerIndex.Three);
+            }
+            else
+            {
+                LastGamePadState3 = CurrentGamePadState3 = new GamePadState();
             }
 
             if (playerIndex == 0 || playerIndex == 4)
             {
                 LastGamePadState4 = CurrentGamePadState4;
                 CurrentGamePadState4 = GamePad.GetState(PlayerIndex.Four);
+            }
+            else
+            {
+                LastGamePadState4 = CurrentGamePadState4 = new GamePadState();
             }
         }
 

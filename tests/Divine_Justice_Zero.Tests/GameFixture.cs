@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
@@ -28,15 +29,43 @@ namespace Divine_Justice_Zero.Tests
             Thread t = new Thread(() => { foreach (Action a in jobs.GetConsumingEnumerable()) a(); });
             t.IsBackground = true;
             t.Start();
-            Run(() => { Game = new DivineJusticeZero(); Game.RunOneFrame(); });
+            Run(() =>
+            {
+                Game = new DivineJusticeZero();
+                for (int i = 0; i < pads.Length; i++)
+                    pads[i] = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
+            });
+            Set(0, new GamePadState());
+            Set(1, new GamePadState());
+            Run(() => Game.RunOneFrame());
+        }
+
+        // Dos comandaments virtuals d'SDL (ports 1 i 2 de MonoGame): el joc els llegeix com qualsevol comandament
+        private readonly IntPtr[] pads = new IntPtr[2];
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+        [DllImport("libSDL2-2.0.so.0")] private static extern IntPtr SDL_JoystickOpen(int index);
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickSetVirtualButton(IntPtr pad, int button, byte value);
+        [DllImport("libSDL2-2.0.so.0")] private static extern int SDL_JoystickSetVirtualAxis(IntPtr pad, int axis, short value);
+        [DllImport("libSDL2-2.0.so.0")] private static extern void SDL_JoystickUpdate();
+
+        /// <summary> Deixa el comandament n en aquest estat (botons en l'ordre d'SDL, stick esquerre, gatells de -32768 deixats anar a 32767) </summary>
+        public void Set(int n, GamePadState s)
+        {
+            Buttons[] order = { Buttons.A, Buttons.B, Buttons.X, Buttons.Y, Buttons.Back, Buttons.BigButton, Buttons.Start, Buttons.LeftStick,
+                Buttons.RightStick, Buttons.LeftShoulder, Buttons.RightShoulder, Buttons.DPadUp, Buttons.DPadDown, Buttons.DPadLeft, Buttons.DPadRight };
+            Run(() =>
+            {
+                for (int i = 0; i < order.Length; i++)
+                    SDL_JoystickSetVirtualButton(pads[n], i, (byte)(s.IsButtonDown(order[i]) ? 1 : 0));
+                SDL_JoystickSetVirtualAxis(pads[n], 0, (short)(32767 * s.ThumbSticks.Left.X));
+                SDL_JoystickSetVirtualAxis(pads[n], 1, (short)(-32767 * s.ThumbSticks.Left.Y));
+                SDL_JoystickSetVirtualAxis(pads[n], 4, (short)(65535 * s.Triggers.Left - 32768));
+                SDL_JoystickSetVirtualAxis(pads[n], 5, (short)(65535 * s.Triggers.Right - 32768));
+                SDL_JoystickUpdate();
+            });
         }
 
         internal ScreenManager Manager { get { return Game.ScreenManager; } }
-
-        internal InputManager Input
-        {
-            get { return (InputManager)Field(typeof(ScreenManager), "inputManager").GetValue(Manager); }
-        }
 
         /// <summary> Pantalla actual (null mentre es carrega la següent) </summary>
         internal Screen Current
@@ -80,33 +109,25 @@ namespace Divine_Justice_Zero.Tests
             throw new Exception("la condició no s'ha complert");
         }
 
-        /// <summary>
-        /// Un comandament al port 1, com el deixaria el jugador: el joc només llegeix el port 1 del dispositiu
-        /// quan hi ha el jugador 0 o 1 (InputManager.Update), així que el test fa de jugador al port 2.
-        /// </summary>
-        public void Pad(GamePadState now, GamePadState before, int frames = 1)
+        /// <summary> El jugador (comandament 0) manté l'estat uns fotogrames i el deixa anar </summary>
+        public void Pad(GamePadState now, int frames = 1)
         {
-            Run(() =>
-            {
-                InputManager.playerIndex = 2;
-                Input.LastGamePadState1 = before;
-                Input.CurrentGamePadState1 = now;
-            });
+            Set(0, now);
             Frames(frames);
-            Run(() => { Input.LastGamePadState1 = Input.CurrentGamePadState1 = new GamePadState(); });
+            Set(0, new GamePadState());
+            Frames(1);
         }
 
         /// <summary> Prem i deixa anar un botó </summary>
         public void Press(Buttons b)
         {
-            Pad(new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, b), new GamePadState());
+            Pad(new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, b));
         }
 
         /// <summary> Manté l'stick esquerre o botons durant uns fotogrames </summary>
         public void Hold(Vector2 stick, Buttons b, int frames, float trigger = 0)
         {
-            GamePadState s = new GamePadState(stick, Vector2.Zero, trigger, trigger, b);
-            Pad(s, s, frames);
+            Pad(new GamePadState(stick, Vector2.Zero, trigger, trigger, b), frames);
         }
 
         /// <summary> Color d'un píxel del back buffer </summary>

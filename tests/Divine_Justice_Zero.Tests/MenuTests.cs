@@ -48,8 +48,12 @@ namespace Divine_Justice_Zero.Tests
         public void TitleMenu_StartShowsMenuBackHidesItUpDownMoveAndExitEndsTheGame()
         {
             Title();
+            // un altre comandament prem A quan el jugador entra i el deixa anar: el menú no l'accepta
+            f.Set(1, new GamePadState(Vector2.Zero, Vector2.Zero, 0, 0, Buttons.A));
             f.Press(Buttons.Start);
+            f.Set(1, new GamePadState());
             f.Frames(1);
+            Assert.Null(GameFixture.Field(typeof(ScreenManager), "next").GetValue(f.Manager));
             Assert.Equal(new Color(0x20, 0xa0, 0x20), f.Pixel(240, 630));
             Assert.Equal(new Color(0xc0, 0x20, 0x20), f.Pixel(650, 630));
             Assert.True(f.YellowIn(545, 205, 200, 40) > 50);

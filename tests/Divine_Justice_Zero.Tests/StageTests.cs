@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Divine_Justice_Zero.GameLogic;
 using Divine_Justice_Zero.GameLogic.Effects.Utils;
@@ -98,6 +99,37 @@ namespace Divine_Justice_Zero.Tests
             f.Frames(20);
             f.Hold(Vector2.Zero, 0, 2, 1f);
             Assert.Contains(p.GetAddon.GetShot().Shot, s => !s.isFree);
+
+            // la nau es dibuixa igual amb la seva part a partir d'un vèrtex que no és el primer del buffer
+            Color[] drawn = new Color[2];
+            f.Run(() =>
+            {
+                ModelMeshPart part = ((Model)Get(p, "model")).Meshes[0].MeshParts[0];
+                VertexBuffer own = part.VertexBuffer;
+                GraphicsDevice gd = own.GraphicsDevice;
+                byte[] data = new byte[own.VertexCount * own.VertexDeclaration.VertexStride];
+                own.GetData(data);
+                byte[] two = new byte[2 * data.Length];
+                data.CopyTo(two, data.Length);
+                VertexBuffer shared = new VertexBuffer(gd, own.VertexDeclaration, 2 * own.VertexCount, BufferUsage.None);
+                shared.SetData(two);
+                RenderTarget2D rt = new RenderTarget2D(gd, 1280, 720, false, SurfaceFormat.Color, DepthFormat.Depth24);
+                SpriteBatch sp = new SpriteBatch(gd);
+                for (int i = 0; i < 2; i++)
+                {
+                    gd.SetRenderTarget(rt);
+                    gd.Clear(Color.Black);
+                    p.Draw(ref sp);
+                    gd.SetRenderTarget(null);
+                    rt.GetData(0, new Rectangle((int)p.Position.X, (int)p.Position.Y, 1, 1), drawn, i, 1);
+                    part.VertexBuffer = shared;
+                    part.VertexOffset = own.VertexCount;
+                }
+                part.VertexBuffer = own;
+                part.VertexOffset = 0;
+            });
+            Assert.NotEqual(Color.Black, drawn[0]);
+            Assert.Equal(drawn[0], drawn[1]);
         }
 
         [Fact]

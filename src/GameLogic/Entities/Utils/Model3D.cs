@@ -62,7 +62,7 @@ namespace Divine_Justice_Zero.GameLogic.Entities.Utils
                     sp.GraphicsDevice.SetVertexBuffer(eff.VertexBuffer);
                     sp.GraphicsDevice.Indices = eff.IndexBuffer;
                     sp.GraphicsDevice.DrawIndexedPrimitives
-                    (PrimitiveType.TriangleList, 0, 0, eff.NumVertices, eff.StartIndex, eff.PrimitiveCount);
+                    (PrimitiveType.TriangleList, eff.VertexOffset, 0, eff.NumVertices, eff.StartIndex, eff.PrimitiveCount);
                 }
             }
 
@@ -96,7 +96,7 @@ namespace Divine_Justice_Zero.GameLogic.Entities.Utils
                         sp.GraphicsDevice.SetVertexBuffer(eff.VertexBuffer);
                         sp.GraphicsDevice.Indices = eff.IndexBuffer;
                         sp.GraphicsDevice.DrawIndexedPrimitives
-                        (PrimitiveType.TriangleList, 0, 0, eff.NumVertices, eff.StartIndex, eff.PrimitiveCount);
+                        (PrimitiveType.TriangleList, eff.VertexOffset, 0, eff.NumVertices, eff.StartIndex, eff.PrimitiveCount);
                     }
                 }
                 sp.GraphicsDevice.BlendState = BlendState.Opaque;
