@@ -35,7 +35,7 @@ namespace Divine_Justice_Zero.GameLogic.Entities
         {
             //inicialitzem amb la constructora es la unica manera de fer-ho,
             this.moment = moment;
-            this.position = new Vector3(1400f, (float)pos, 900f);
+            this.position = new Vector3(1400f, pos, 900f);
             this.enemyType = enemyType;
 
             this.life = enemyType.Param.Life;

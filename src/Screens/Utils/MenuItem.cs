@@ -70,12 +70,12 @@ public class MenuItem
     {
         if (_selected)
         {
-            spriteBatch.DrawString(_font, "*" + _text, new Vector2((float)_position.X + 1f, (float)_position.Y + 1f), Color.Blue);
+            spriteBatch.DrawString(_font, "*" + _text, new Vector2(_position.X + 1f, _position.Y + 1f), Color.Blue);
             spriteBatch.DrawString(_font, "*" + _text, _position, _selectedColor);
         }
         else
         {
-            spriteBatch.DrawString(_font, _text, new Vector2((float)_position.X + 1f, (float)_position.Y + 1f), Color.Blue);
+            spriteBatch.DrawString(_font, _text, new Vector2(_position.X + 1f, _position.Y + 1f), Color.Blue);
             spriteBatch.DrawString(_font, _text, _position, _baseColor);
         }
     }
