@@ -55,14 +55,14 @@ namespace Divine_Justice_Zero.GameLogic.Entities.Utils
 
              }
             model.Meshes[0].Effects[0].CurrentTechnique.Passes[0].Apply();
-            foreach (ModelMeshPart eff in model.Meshes[0].MeshParts)
+            foreach (ModelMeshPart part in model.Meshes[0].MeshParts)
             {
-                if (eff.PrimitiveCount > 0)
+                if (part.PrimitiveCount > 0)
                 {
-                    sp.GraphicsDevice.SetVertexBuffer(eff.VertexBuffer);
-                    sp.GraphicsDevice.Indices = eff.IndexBuffer;
+                    sp.GraphicsDevice.SetVertexBuffer(part.VertexBuffer);
+                    sp.GraphicsDevice.Indices = part.IndexBuffer;
                     sp.GraphicsDevice.DrawIndexedPrimitives
-                    (PrimitiveType.TriangleList, eff.VertexOffset, 0, eff.NumVertices, eff.StartIndex, eff.PrimitiveCount);
+                    (PrimitiveType.TriangleList, part.VertexOffset, 0, part.NumVertices, part.StartIndex, part.PrimitiveCount);
                 }
             }
 
@@ -89,14 +89,14 @@ namespace Divine_Justice_Zero.GameLogic.Entities.Utils
                     effect.Parameters["AmbientLightColor"].SetValue(new Vector4(0f, 0f, 0f, 1f));
                 }
                 model.Meshes[0].Effects[0].CurrentTechnique.Passes[0].Apply();
-                foreach (ModelMeshPart eff in model.Meshes[0].MeshParts)
+                foreach (ModelMeshPart part in model.Meshes[0].MeshParts)
                 {
-                    if (eff.PrimitiveCount > 0)
+                    if (part.PrimitiveCount > 0)
                     {
-                        sp.GraphicsDevice.SetVertexBuffer(eff.VertexBuffer);
-                        sp.GraphicsDevice.Indices = eff.IndexBuffer;
+                        sp.GraphicsDevice.SetVertexBuffer(part.VertexBuffer);
+                        sp.GraphicsDevice.Indices = part.IndexBuffer;
                         sp.GraphicsDevice.DrawIndexedPrimitives
-                        (PrimitiveType.TriangleList, eff.VertexOffset, 0, eff.NumVertices, eff.StartIndex, eff.PrimitiveCount);
+                        (PrimitiveType.TriangleList, part.VertexOffset, 0, part.NumVertices, part.StartIndex, part.PrimitiveCount);
                     }
                 }
                 sp.GraphicsDevice.BlendState = BlendState.Opaque;
