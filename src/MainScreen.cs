@@ -38,7 +38,7 @@ namespace Divine_Justice_Zero
         public override void LoadContent(ref ContentManager content,ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            g.AddSprite("Bg", "Backgrounds/MainMenu", 0, 0, 0, 1, 255);
+            spriteHelper.AddSprite("Bg", "Backgrounds/MainMenu", 0, 0, 0, 1, 255);
             //Opciones del menú Principal
             menu = new MenuItem[3];
             menu[0] = new MenuItem("History", "Game Start", font, new Vector2(545, 205), Color.White, Color.Yellow, false);
@@ -61,8 +61,8 @@ namespace Divine_Justice_Zero
                 if (accio.Back)
                 {
                     startPressed = false;
-                    g.RemoveSprite("BtnA");
-                    g.RemoveSprite("BtnB");
+                    spriteHelper.RemoveSprite("BtnA");
+                    spriteHelper.RemoveSprite("BtnB");
                     return;
                 }
                 if (accio.Accept)
@@ -72,16 +72,16 @@ namespace Divine_Justice_Zero
                     {
                         case "History":
                             //Haga al pantalla de historia general
-                            h.SetNextScreen(3, 5);
+                            screenManager.SetNextScreen(3, 5);
                             break;
                         case "Hardcore":
-                            h.SetNextScreen(3, 5);
+                            screenManager.SetNextScreen(3, 5);
                             break;
                         case "Options":
-                            h.SetNextScreen(1, 5);
+                            screenManager.SetNextScreen(1, 5);
                             break;
                         case "Exit":
-                            h.Exit();
+                            screenManager.Exit();
                             break;
                     }
                 }
@@ -90,8 +90,8 @@ namespace Divine_Justice_Zero
             {
                 if (accio.Login() != 0)
                 {
-                    g.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
-                    g.AddSprite("BtnB", "Buttons/btnB", 635, 610, 0, 1, 255, "Cancel");
+                    spriteHelper.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
+                    spriteHelper.AddSprite("BtnB", "Buttons/btnB", 635, 610, 0, 1, 255, "Cancel");
                     startPressed = true;
                 }
             }
@@ -103,7 +103,7 @@ namespace Divine_Justice_Zero
         /// <param name="sp">SpriteBatch Común</param>
         public override void Draw(ref SpriteBatch sp)
         {
-            g.DrawSprites(ref sp);
+            spriteHelper.DrawSprites(ref sp);
             sp.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             if (startPressed)
             {

@@ -23,10 +23,10 @@ namespace Divine_Justice_Zero.Screens
         public override void LoadContent(ref ContentManager content, ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            g.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
-            g.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
+            spriteHelper.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
+            spriteHelper.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
             //Només s'arriba aquí amb vida i sense ser versió de prova després de l'últim stage
-            if (h.GetPlayer().Param.Life > 0 && !Guide.IsTrialMode)
+            if (screenManager.GetPlayer().Param.Life > 0 && !Guide.IsTrialMode)
                 title = "Game Finished";
             else
                 title = "Game Over";
@@ -38,7 +38,7 @@ namespace Divine_Justice_Zero.Screens
         {
             base.Update(ref accio, ref gTime);
             if (accio.Accept)
-                h.SetNextScreen(0x00, 5);
+                screenManager.SetNextScreen(0x00, 5);
         }
 
         public override void Draw(ref SpriteBatch sp)

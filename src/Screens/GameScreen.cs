@@ -41,7 +41,7 @@ namespace Divine_Justice_Zero.Screens
         public override void LoadContent(ref ContentManager content, ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            scen = h.GetScenario();
+            scen = screenManager.GetScenario();
             if (!scen.IsPaused)
             {
                 //Carga los eventos de la pantalla para el nivel actual
@@ -81,7 +81,7 @@ namespace Divine_Justice_Zero.Screens
             if (accio.Start||accio.Back||Guide.IsVisible)
             {
                 scen.IsPaused = true;
-                h.SetNextScreen(2,5);
+                screenManager.SetNextScreen(2,5);
             }
         }
         /// <summary>
@@ -105,11 +105,11 @@ namespace Divine_Justice_Zero.Screens
                     //Si se ha acabado el escenario, quedan vidas y no es versión de prueba se va a una pantalla, si no a la otra
                     if (scen.Player.Param.Life > 0 && !Guide.IsTrialMode)
                     {
-                        h.SetNextScreen(5, 10);
+                        screenManager.SetNextScreen(5, 10);
                     }
                     else
                     {
-                        h.SetNextScreen(6, 10);
+                        screenManager.SetNextScreen(6, 10);
                     }
                     try
                     {

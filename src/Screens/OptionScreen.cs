@@ -27,7 +27,7 @@ namespace Divine_Justice_Zero.Screens
             base.LoadContent(ref content, ref sp);
             this.sp = sp;
 
-            g.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
+            spriteHelper.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
 
             svolume = AudioManager.Volume;
             mvolume = MusicManager.Volume;
@@ -59,10 +59,10 @@ namespace Divine_Justice_Zero.Screens
                 switch (menu[selectedItem].Name)
                 {
                     case "Exit":
-                        h.SetNextScreen(0x00, 5);
+                        screenManager.SetNextScreen(0x00, 5);
                         break;
                     case "SExit":
-                        h.SetNextScreen(0x00, 5);
+                        screenManager.SetNextScreen(0x00, 5);
                         MusicManager.Volume = mvolume;
                         AudioManager.Volume = svolume;
                         break;
@@ -71,7 +71,7 @@ namespace Divine_Justice_Zero.Screens
             }
             else if (accio.Back || accio.Cancel)
             {
-                h.SetNextScreen(0x00, 5);
+                screenManager.SetNextScreen(0x00, 5);
             }
             else if (accio.LeftPressed)
             {

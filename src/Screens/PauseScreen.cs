@@ -20,7 +20,7 @@ namespace Divine_Justice_Zero.Screens
         public override void LoadContent(ref ContentManager content, ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            g.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
+            spriteHelper.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
             menu = new MenuItem[2];
             menu[0] = new MenuItem("Resume", "Resume", this.font, new Vector2(220f, 205f), Color.White, Color.Yellow, false);
             menu[1] = new MenuItem("Quit", "Quit", this.font, new Vector2(220f, 255f), Color.White, Color.Yellow, false);
@@ -35,10 +35,10 @@ namespace Divine_Justice_Zero.Screens
                 switch (menu[selectedItem].Name)
                 {
                     case "Resume":
-                        h.SetNextScreen(0x04, 5);
+                        screenManager.SetNextScreen(0x04, 5);
                         break;
                     case "Quit":
-                        h.SetNextScreen(0x00, 5);
+                        screenManager.SetNextScreen(0x00, 5);
                         break;
                 }
             }

@@ -23,9 +23,9 @@ namespace Divine_Justice_Zero.Screens
         public override void LoadContent(ref ContentManager content, ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            g.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
-            g.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
-            Player player = h.GetPlayer();
+            spriteHelper.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
+            spriteHelper.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
+            Player player = screenManager.GetPlayer();
             results = new string[] { "Stage Clear", "Hits: " + player.ShotsHit, "Times Damaged: " + player.TimesDamaged, "Score: " + player.Score };
             menu = new MenuItem[1];
             menu[0] = new MenuItem("Next", "Next Stage", this.font, new Vector2(220f, 405f), Color.White, Color.Yellow, true);
@@ -35,7 +35,7 @@ namespace Divine_Justice_Zero.Screens
         {
             base.Update(ref accio, ref gTime);
             if (accio.Accept)
-                h.NextScenario(h.GetPlayer());
+                screenManager.NextScenario(screenManager.GetPlayer());
         }
 
         public override void Draw(ref SpriteBatch sp)

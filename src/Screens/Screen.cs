@@ -12,15 +12,15 @@ namespace Divine_Justice_Zero.Screens
     class Screen
     {
         /// <summary> ScreenManager del joc </summary>
-        protected ScreenManager h;
+        protected ScreenManager screenManager;
         /// <summary> Sprites de la pantalla </summary>
-        protected SpriteHelper g;
+        protected SpriteHelper spriteHelper;
         /// <summary> Font de la pantalla </summary>
         protected SpriteFont font;
 
         public Screen(ScreenManager parent)
         {
-            this.h = parent;
+            this.screenManager = parent;
         }
 
         /// <summary>
@@ -29,8 +29,8 @@ namespace Divine_Justice_Zero.Screens
         public virtual void LoadContent(ref ContentManager content, ref SpriteBatch sp)
         {
             this.font = content.Load<SpriteFont>("Fonts/MenuFont");
-            if (this.g == null)
-                this.g = new SpriteHelper(content, this.font);
+            if (this.spriteHelper == null)
+                this.spriteHelper = new SpriteHelper(content, this.font);
         }
 
         public virtual void UnloadContent()

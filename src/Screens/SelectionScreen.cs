@@ -24,9 +24,9 @@ namespace Divine_Justice_Zero.Screens
         public override void LoadContent(ref ContentManager content, ref SpriteBatch sp)
         {
             base.LoadContent(ref content, ref sp);
-            g.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
-            g.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
-            g.AddSprite("BtnB", "Buttons/btnB", 635, 610, 0, 1, 255, "Cancel");
+            spriteHelper.AddSprite("Bg", "Backgrounds/SecondMenu", 0f, 0f);
+            spriteHelper.AddSprite("BtnA", "Buttons/btnA", 225, 610, 0, 1, 255, "Accept");
+            spriteHelper.AddSprite("BtnB", "Buttons/btnB", 635, 610, 0, 1, 255, "Cancel");
             menu = new MenuItem[nFactions];
             for (int i = 0; i < nFactions; i++)
                 menu[i] = new MenuItem("Faction" + i, "Faction " + (i + 1), this.font, new Vector2(220f, 155f + 50f * i), Color.White, Color.Yellow, false);
@@ -36,9 +36,9 @@ namespace Divine_Justice_Zero.Screens
         {
             base.Update(ref accio, ref gTime);
             if (accio.Accept)
-                h.NewPlay(selectedItem);
+                screenManager.NewPlay(selectedItem);
             else if (accio.Back || accio.Cancel)
-                h.SetNextScreen(0x00, 5);
+                screenManager.SetNextScreen(0x00, 5);
         }
     }
 }

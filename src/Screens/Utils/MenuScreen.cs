@@ -31,7 +31,7 @@ namespace Divine_Justice_Zero.Screens.Utils
 
         public override void Draw(ref SpriteBatch sp)
         {
-            g.DrawSprites(ref sp);
+            spriteHelper.DrawSprites(ref sp);
             sp.Begin(SpriteSortMode.Deferred, BlendState.AlphaBlend);
             for (int i = 0; i < menu.Length; i++)
                 menu[i].Draw(ref sp);
